@@ -1,0 +1,6 @@
+namespace OutlookContactRecovery
+{
+    public class Datatypes
+    {
+    }
+}
