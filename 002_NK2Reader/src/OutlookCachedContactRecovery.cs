@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
-using CommonFunctions;
 using log4net;
 using log4net.Core;
 

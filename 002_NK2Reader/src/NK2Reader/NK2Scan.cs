@@ -108,7 +108,7 @@ namespace OutlookCachedContactRecovery
             m_strSrcFilePath = p_strSourcePath;
             m_strDestFolderPath = p_strDestFolderPath;
             DicItemInfo = new Dictionary<string, string>();
-            string[] strTemp = m_strSrcFilePath.Split('\\');
+            string[] strTemp = m_strSrcFilePath.Split('\\', '/');
             m_StrFileName = strTemp[strTemp.Length - 1];
             //Initilize the dataTable
             InitializeContactDataTable();
@@ -650,7 +650,7 @@ namespace OutlookCachedContactRecovery
                         data = data + System.Environment.NewLine + "END:VCARD";
                         data = data + System.Environment.NewLine;
 
-                        SaveVCard(p_strDestPath + "\\Recovered_Contact_" + inc + ".vcf", data);
+                        SaveVCard(Path.Combine(p_strDestPath, "Recovered_Contact_" + inc + ".vcf"), data);
                         data = "";
                     }
                     catch (Exception pException)
@@ -1104,7 +1104,7 @@ namespace OutlookCachedContactRecovery
 
         protected void RaiseMailBoxFoundEvent()
         {
-            string[] strTemp1 = m_strSrcFilePath.Split('\\');
+            string[] strTemp1 = m_strSrcFilePath.Split('\\', '/');
             string strNK2FileName = strTemp1[strTemp1.Length - 1];
             m_objMailbox = new TORTEZA.SysMessagingItems.Mailbox();
             m_objMailbox.m_objMailboxID = new TORTEZA.SysMessagingItems.MailboxID();
@@ -1123,7 +1123,7 @@ namespace OutlookCachedContactRecovery
         /// <param name="folderPath"></param>  
         private bool ReadFolder(string folderPath)
         {
-            string[] strTemp1 = folderPath.Split('\\');
+            string[] strTemp1 = folderPath.Split('\\', '/');
             string strNK2FileName = strTemp1[strTemp1.Length - 1];
             try
             {

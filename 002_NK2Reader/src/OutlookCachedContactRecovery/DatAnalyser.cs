@@ -706,7 +706,7 @@ namespace OutlookCachedContactRecovery
             try
             {
                 ReadDatFile(m_strSrcFilePath);
-                String[] dirPath = m_strSrcFilePath.Split(new char[] { '\\' });
+                String[] dirPath = m_strSrcFilePath.Split(new char[] { '\\', '/' });
                 String folderpath = dirPath[(dirPath.Length) - 1];
                 m_objMailbox = new Mailbox();
                 m_objMailbox.m_objMailboxID = new MailboxID();
@@ -734,7 +734,7 @@ namespace OutlookCachedContactRecovery
         private bool ReadFolder(string folderPath)
         {
             FolderID l_objFolderid = null;
-            String[] dirPath = folderPath.Split(new char[] { '\\' });
+            String[] dirPath = folderPath.Split(new char[] { '\\', '/' });
             String folderpath=dirPath[(dirPath.Length) - 1];
             try
             {
