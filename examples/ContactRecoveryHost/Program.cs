@@ -6,6 +6,8 @@ using System.Reflection;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
 using TORTEZA.SysMessagingItems;
+using TORTEZA.Writer;
+using TORTEZA.Writer.SysWriterCommon;
 
 namespace ContactRecoveryHost
 {
@@ -64,6 +66,24 @@ namespace ContactRecoveryHost
                 Console.WriteLine("vCards in " + strOutput + ": " + Call(objReader, "ExportNK2AsVCard", strOutput)
                     + " (" + Directory.GetFiles(strOutput, "*.vcf").Length + " files)");
                 Console.WriteLine("Suggested Contacts: " + Call(objReader, "exportAsSuggCon"));
+            }
+
+            IWriter objWabWriter = CreateFactory<IWriterFactory>("TORTEZA.WabWriter.dll").CreateInstance(new CreateWriterParams { p_strPath = strOutput });
+            objWabWriter.AddFolder(objFolder);
+            int intWritten = lstContacts.Count(c => objWabWriter.AddItem(objFolder, new CreateParams { objGenericMsgItem = c, DestinationFolderPath = strOutput }));
+            FileInfo objWab = new DirectoryInfo(strOutput).GetFiles("OutlookContacts-*.wab").OrderBy(f => f.LastWriteTimeUtc).Last();
+            Console.WriteLine("WAB " + objWab.FullName + ": " + intWritten + " of " + lstContacts.Count + " contacts written");
+
+            if (p_strArgs.Length > 3)
+            {
+                string strDat = Path.GetFullPath(p_strArgs[3]);
+                int intAppended = 0, intRefused = 0;
+                IWriter objDatWriter = CreateFactory<IWriterFactory>("DATWriter.dll").CreateInstance(new CreateWriterParams { p_strPath = strDat });
+                objDatWriter.OnExportSuccess += i => intAppended++;
+                objDatWriter.OnExportFailure += i => intRefused++;
+                foreach (ContactItem objContact in lstContacts)
+                    objDatWriter.AddItem(objFolder, new CreateParams { objGenericMsgItem = objContact, DestinationFolderPath = strDat });
+                Console.WriteLine("DAT " + strDat + ": " + intAppended + " contacts appended, " + intRefused + " refused");
             }
             return 0;
         }

@@ -77,13 +77,13 @@ namespace TORTEZA.WabWriter
                         string Res = "";
                         Res = DateTime.Now.ToString("dd-MM-yyyy hh-mm-ss");
                         Res = Res.Replace(" ", "-");
-                        m_DestinationFilePath = m_DestinationFolderPath + "\\OutlookContacts-" + Res + ".wab";
+                        m_DestinationFilePath = Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + Res + ".wab");
                         FileStream objFileStream;
                         if (File.Exists(m_DestinationFilePath))
                         {
                             int counter = 1;
-                            while (File.Exists(m_DestinationFolderPath + "\\OutlookContacts-" + Res + "(" + counter++ + ").wab")) ;
-                            m_DestinationFilePath = m_DestinationFolderPath + "\\OutlookContacts-" + Res + "(" + (counter -= 1) + ").wab";
+                            while (File.Exists(Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + Res + "(" + counter++ + ").wab"))) ;
+                            m_DestinationFilePath = Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + Res + "(" + (counter -= 1) + ").wab");
 
                         }
                         objFileStream = File.Create(m_DestinationFilePath);
