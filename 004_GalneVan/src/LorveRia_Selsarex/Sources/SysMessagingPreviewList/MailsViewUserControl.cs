@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 using GalneVan.Tools.SysMVPCommon;
-using GalneVan.Tools.SysMenu;
 using GalneVan.Tools.SysTableLayout;
 using GalneVan.Widgets.SysMessagingPreviewList.Properties;
 using static GalneVan.Tools.SysGridView2.SysDataGridView2;

@@ -3,9 +3,6 @@ using System.Windows.Forms;
 
 using SelriVel.UI.MailPreview;
 using GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter;
-using SysForms;
-using SelriVel.UI.MailPreview.Interface;
-using SelriVel.UI.MailPreview.SubWindows;
 using DevComponents.DotNetBar.SuperGrid.Style;
 
 namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.View

@@ -1,14 +1,8 @@
 using System;
 using System.Windows.Forms;
-using GalneVan.Widgets.SysMessagingPreviewList.Messages.Events;
 using GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter;
 using SysPreviewControls;
-using SysPreviewControls.View;
 using SelriVel.UI.MailPreview;
-using SelriVel.UI.MailPreview.Localization;
-using SelriVel.UI.MailPreview.SubWindows;
-using SelriVel.UI.MailPreview.Misc;
-using SelriVel.Harfiyat.Common;
 
 namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.View
 {

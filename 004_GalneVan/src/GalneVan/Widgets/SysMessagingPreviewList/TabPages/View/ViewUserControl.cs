@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using System.Reflection;
 
 using GalneVan.Tools.SysMVPCommon;
-using GalneVan.Widgets.SysMessagingPreviewList.Messages.Events;
 using GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter;
 using log4net;
-using SYSLocalLibrary;
 using SelriVel.UI.MailPreview;
 
 namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.View

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace GalneVan.Tools.SysButton
+{
+    /// <summary>
+    /// The widgets' button
+    /// </summary>
+    public class SysButton : Button
+    {
+    }
+}
