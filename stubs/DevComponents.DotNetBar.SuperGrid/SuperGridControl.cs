@@ -37,38 +37,44 @@ namespace DevComponents.DotNetBar.SuperGrid
         public event EventHandler<GridPostRenderRowEventArgs> PostRenderRow;
         public event EventHandler<GridPostRenderCellEventArgs> PostRenderCell;
 
-        internal void OnRowAdded(GridRow p_objRow)
+        internal void OnRowAdded(int p_intIndex)
         {
-            RowAdded?.Invoke(this, new GridRowAddedEventArgs(p_objRow.RowIndex));
+            RowAdded?.Invoke(this, new GridRowAddedEventArgs(p_intIndex));
         }
 
-        internal void OnLoadVirtualRow(GridRow p_objRow)
+        internal void OnLoadVirtualRow(GridRow p_objRow, int p_intIndex)
         {
-            LoadVirtualRow?.Invoke(this, new GridVirtualRowEventArgs(p_objRow, p_objRow.RowIndex));
+            LoadVirtualRow?.Invoke(this, new GridVirtualRowEventArgs(p_objRow, p_intIndex));
             RowLoaded?.Invoke(this, new GridRowLoadedEventArgs(p_objRow));
         }
 
-        private IEnumerable<GridColumn> VisibleColumns
+        /// <summary>
+        /// The indexes of the visible columns, in order
+        /// </summary>
+        private int[] VisibleColumns()
         {
-            get { return PrimaryGrid.Columns.Where(c => c.Visible); }
+            return Enumerable.Range(0, PrimaryGrid.Columns.Count).Where(i => PrimaryGrid.Columns[i].Visible).ToArray();
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
             const TextFormatFlags FLAGS = TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine;
+            int[] intColumns = VisibleColumns();
             int x = 0;
-            foreach (GridColumn objColumn in VisibleColumns)
+            foreach (int intColumn in intColumns)
             {
+                GridColumn objColumn = PrimaryGrid.Columns[intColumn];
                 Rectangle rcHeader = new Rectangle(x, 0, objColumn.Width, ROW_HEIGHT);
                 e.Graphics.FillRectangle(SystemBrushes.Control, rcHeader);
                 e.Graphics.DrawRectangle(SystemPens.ControlDark, rcHeader);
                 TextRenderer.DrawText(e.Graphics, objColumn.HeaderText, Font, rcHeader, ForeColor, FLAGS);
                 x += objColumn.Width;
             }
-            foreach (GridRow objRow in PrimaryGrid.Rows)
+            for (int intRow = 0; intRow < PrimaryGrid.Rows.Count; intRow++)
             {
-                Rectangle rcRow = new Rectangle(0, ROW_HEIGHT * (objRow.RowIndex + 1), Width, ROW_HEIGHT);
+                GridRow objRow = PrimaryGrid.Rows[intRow];
+                Rectangle rcRow = new Rectangle(0, ROW_HEIGHT * (intRow + 1), Width, ROW_HEIGHT);
                 GridGetRowStyleEventArgs objStyle = new GridGetRowStyleEventArgs(objRow);
                 GetRowStyle?.Invoke(this, objStyle);
                 Background objBackground = objStyle.Style.Background;
@@ -79,9 +85,10 @@ namespace DevComponents.DotNetBar.SuperGrid
                         e.Graphics.FillRectangle(objBrush, rcRow);
                 }
                 x = 0;
-                foreach (GridColumn objColumn in VisibleColumns)
+                foreach (int intColumn in intColumns)
                 {
-                    GridCell objCell = objRow.Cells[PrimaryGrid.Columns.IndexOf(objColumn)];
+                    GridColumn objColumn = PrimaryGrid.Columns[intColumn];
+                    GridCell objCell = objRow.Cells[intColumn];
                     Rectangle rcCell = new Rectangle(x, rcRow.Y, objColumn.Width, ROW_HEIGHT);
                     e.Graphics.FillRectangle(Brushes.White, rcCell);
                     Image objImage = objCell.Value as Image;
@@ -107,13 +114,13 @@ namespace DevComponents.DotNetBar.SuperGrid
             if (intRow < 0 || intRow >= PrimaryGrid.Rows.Count)
                 return;
             int x = 0;
-            foreach (GridColumn objColumn in VisibleColumns)
+            foreach (int intColumn in VisibleColumns())
             {
-                x += objColumn.Width;
+                x += PrimaryGrid.Columns[intColumn].Width;
                 if (e.X < x)
                 {
                     ActiveRow = PrimaryGrid.Rows[intRow];
-                    CellClick?.Invoke(this, new GridCellClickEventArgs(ActiveRow.Cells[PrimaryGrid.Columns.IndexOf(objColumn)], e));
+                    CellClick?.Invoke(this, new GridCellClickEventArgs(ActiveRow.Cells[intColumn], e));
                     return;
                 }
             }
@@ -122,11 +129,9 @@ namespace DevComponents.DotNetBar.SuperGrid
 
     public class GridPanel
     {
-        private readonly SuperGridControl m_objGrid;
-
         internal GridPanel(SuperGridControl p_objGrid)
         {
-            m_objGrid = p_objGrid;
+            SuperGrid = p_objGrid;
             Columns = new List<GridColumn>();
             Rows = new GridRowCollection(this);
         }
@@ -135,10 +140,7 @@ namespace DevComponents.DotNetBar.SuperGrid
         public List<GridColumn> Columns { get; private set; }
         public GridRowCollection Rows { get; private set; }
 
-        internal SuperGridControl SuperGrid
-        {
-            get { return m_objGrid; }
-        }
+        internal SuperGridControl SuperGrid { get; private set; }
 
         /// <summary>
         /// Sets the number of virtual rows, then loads each through LoadVirtualRow
@@ -152,9 +154,9 @@ namespace DevComponents.DotNetBar.SuperGrid
                     Rows.RemoveAt(Rows.Count - 1);
                 while (Rows.Count < value)
                     Rows.Add(new GridRow());
-                foreach (GridRow objRow in Rows)
-                    m_objGrid.OnLoadVirtualRow(objRow);
-                m_objGrid.Invalidate();
+                for (int i = 0; i < Rows.Count; i++)
+                    SuperGrid.OnLoadVirtualRow(Rows[i], i);
+                SuperGrid.Invalidate();
             }
         }
     }
@@ -177,7 +179,7 @@ namespace DevComponents.DotNetBar.SuperGrid
             for (int i = item.Cells.Count; i < m_objPanel.Columns.Count; i++)
                 item.Cells.Add(new GridCell(item, i));
             base.InsertItem(index, item);
-            m_objPanel.SuperGrid.OnRowAdded(item);
+            m_objPanel.SuperGrid.OnRowAdded(index);
         }
 
         protected override void ClearItems()
