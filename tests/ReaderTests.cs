@@ -21,7 +21,7 @@ namespace Tests
 
         private string ThreeContactsNk2()
         {
-            return Nk2(TestFiles.Row("ann@example.org", "Ann Lee", "ann@example.org", "Ann Lee (ann@example.org)"),
+            return Nk2(TestFiles.Row("ann@example.org", "Ann Lée", "ann@example.org", "Ann Lee (ann@example.org)"),
                 TestFiles.Row("bob", "Bob O'Brien", "bob@example.com", "Bob"),
                 TestFiles.Row("carl", "Carl, \"C\"\nJr", "carl@test.net", "Carl"));
         }
@@ -76,6 +76,43 @@ namespace Tests
         }
 
         [Fact]
+        public void Nk2ScanOfAFileWithoutContactsGivesAnEmptyFolderAndEachScanClosesTheFile()
+        {
+            string strPath = Nk2();
+            Folder objFolder;
+            Assert.Empty(TestFiles.Recover(TestFiles.CreateReader(strPath, m_strFolder), out objFolder));
+            Assert.Equal(0, objFolder.FolderItemCount);
+
+            // a second scan by the same reader fails on the contact ids it has already given
+            strPath = Nk2(TestFiles.Row("ann", "Ann Lee", "ann@example.org", "Ann"));
+            IReader2 objReader = TestFiles.CreateReader(strPath, m_strFolder);
+            objReader.Scan(new ScanParams());
+            objReader.Scan(new ScanParams());
+            new FileStream(strPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+        }
+
+        [Fact]
+        public void ReadersReadAFileThatAnotherProgramReadsAndFailTheScanOfOneItLocks()
+        {
+            string strNk2 = Nk2(TestFiles.Row("ann", "Ann Lee", "ann@example.org", "Ann"));
+            string strDat = TestFiles.Write(Path.Combine(m_strFolder, "Stream.dat"), TestFiles.DATHeader, TestFiles.Row("ann", "Ann Lee", "ann@example.org", "Ann"));
+            Folder objFolder;
+            IReader2 objReader = TestFiles.CreateReader(strNk2, m_strFolder);
+            using (new FileStream(strNk2, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Equal("ann", TestFiles.Recover(objReader, out objFolder).Single().NickName);
+
+            foreach (string strPath in new[] { strNk2, strDat })
+            {
+                IReader2 objLocked = TestFiles.CreateReader(strPath, m_strFolder);
+                bool blFolderRaised = false;
+                objLocked.eGetFolder += f => blFolderRaised = true;
+                using (new FileStream(strPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                    Assert.False(objLocked.Scan(new ScanParams()));
+                Assert.False(blFolderRaised);
+            }
+        }
+
+        [Fact]
         public void DatAnalyserRecoversEachContact()
         {
             string strPath = TestFiles.Write(Path.Combine(m_strFolder, "Stream_Autocomplete.dat"), TestFiles.DATHeader,
@@ -114,9 +151,13 @@ namespace Tests
             Assert.True(objReader.ExportNK2AsVCard(strOut));
             Assert.Equal(3, Directory.GetFiles(strOut, "*.vcf").Length);
             string strCard = File.ReadAllText(Path.Combine(strOut, "Recovered_Contact_2.vcf"));
-            Assert.Contains("FN;ENCODING=QUOTED-PRINTABLE:Bob O'Brien", strCard);
-            Assert.Contains("EMAIL;PREF;INTERNET;ENCODING=QUOTED-PRINTABLE:bob@example.com", strCard);
+            Assert.Contains("FN;CHARSET=UTF-8;ENCODING=QUOTED-PRINTABLE:Bob O'Brien", strCard);
+            Assert.Contains("EMAIL;PREF;INTERNET;CHARSET=UTF-8;ENCODING=QUOTED-PRINTABLE:bob@example.com", strCard);
             Assert.StartsWith("BEGIN:VCARD", strCard);
+            Assert.Contains("FN;CHARSET=UTF-8;ENCODING=QUOTED-PRINTABLE:Ann L=C3=A9e", File.ReadAllText(Path.Combine(strOut, "Recovered_Contact_1.vcf")));
+            Assert.Contains("FN;CHARSET=UTF-8;ENCODING=QUOTED-PRINTABLE:Carl, \"C\"=0AJr", File.ReadAllText(Path.Combine(strOut, "Recovered_Contact_3.vcf")));
+
+            Assert.False(objReader.ExportNK2AsVCard(Path.Combine(m_strFolder, "missing")));
         }
 
         [Fact]
@@ -156,11 +197,13 @@ namespace Tests
         {
             string strPath = ThreeContactsNk2();
             IReader2 objReader = TestFiles.CreateReader(strPath, m_strFolder);
-            objReader.Scan(new ScanParams());
+            Folder objFolder;
+            TestFiles.Recover(objReader, out objFolder);
             string strSaved = Path.Combine(m_strFolder, "scan.bin");
             Assert.True(objReader.Serialize(strSaved));
 
             IReader2 objRestored = TestFiles.CreateReader(strPath, m_strFolder);
+            Assert.False(objRestored.DeSerialize(Path.Combine(m_strFolder, "missing.bin")));
             Assert.True(objRestored.DeSerialize(strSaved));
             for (int i = 0; i < 3; i++)
             {
@@ -169,6 +212,29 @@ namespace Tests
                 Assert.Equal(objBefore.Email1Address, objAfter.Email1Address);
                 Assert.Equal(objBefore.ContactItemData, objAfter.ContactItemData);
             }
+        }
+
+        [Serializable]
+        private class Foreign
+        {
+            internal static bool Made;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void OnDeserialized(System.Runtime.Serialization.StreamingContext p_objContext)
+            {
+                Made = true;
+            }
+        }
+
+        [Fact]
+        public void DeSerializeMakesNoTypeThatASavedScanDoesNotHold()
+        {
+            string strSaved = Path.Combine(m_strFolder, "foreign.bin");
+            using (FileStream objStream = File.Create(strSaved))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(objStream, new Foreign());
+
+            Assert.False(TestFiles.CreateReader(ThreeContactsNk2(), m_strFolder).DeSerialize(strSaved));
+            Assert.False(Foreign.Made);
         }
     }
 }

@@ -53,7 +53,11 @@ namespace ContactRecoveryHost
             List<ContactItem> lstContacts = new List<ContactItem>();
             objReader.eGetFolder += f => objFolder = f;
             objReader.eventContactFound += c => lstContacts.Add(c);
-            objReader.Scan(new ScanParams());
+            if (!objReader.Scan(new ScanParams()))
+            {
+                Console.Error.WriteLine(strSource + " could not be scanned.");
+                return 1;
+            }
             objReader.GetFolderItems(new GetParams(), objFolder.m_objFolderID);
             Console.WriteLine(lstContacts.Count + " contacts recovered from " + objFolder.m_strFolderName);
             foreach (ContactItem objContact in lstContacts)

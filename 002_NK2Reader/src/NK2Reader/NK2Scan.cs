@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using log4net;
 using log4net.Config;
@@ -445,7 +446,7 @@ namespace OutlookCachedContactRecovery
                 temp = 0;
                 while (temp != -1)
                 {
-                    percentage = ((cnt++) * 100) / f_intTolCnt;
+                    percentage = ((cnt++) * 100) / Math.Max(f_intTolCnt, 1);
                     temp = fileData.IndexOf("1F000160", temp);
                     if (temp != -1)
                     {
@@ -465,8 +466,12 @@ namespace OutlookCachedContactRecovery
                 m_objLogFile.Error("Error :Exception scanning file" + pException.Message);
                 return null;
             }
-            NK2File.Close();
-            ID = 0;
+            finally
+            {
+                if (NK2File != null)
+                    NK2File.Close();
+                ID = 0;
+            }
             if (f_intTolCnt == (cnt - 1))
                 ret = true;
             return m_objContactDataTable;
@@ -612,6 +617,7 @@ namespace OutlookCachedContactRecovery
             int inc = 0;
             int percentage = 0;
             int lastPercentage = 0;
+            bool bRet = true;
             if (p_dataTableObj == null || p_strDestPath == string.Empty)
                 return false;
             string temp = "";
@@ -628,17 +634,17 @@ namespace OutlookCachedContactRecovery
                         if (row["Display Name"].ToString() != "")
                         {
                             temp = row["Display Name"].ToString().TrimEnd('\0');
-                            data = data + System.Environment.NewLine + "FN;ENCODING=QUOTED-PRINTABLE:" + temp;
+                            data = data + System.Environment.NewLine + "FN;CHARSET=UTF-8;ENCODING=QUOTED-PRINTABLE:" + EncodeQuotedPrintable(temp);
                         }
                         if (row["Email Address"].ToString() != "")
                         {
                             temp = row["Email Address"].ToString().TrimEnd('\0');
-                            data = data + System.Environment.NewLine + "EMAIL;PREF;INTERNET;ENCODING=QUOTED-PRINTABLE:" + temp;
+                            data = data + System.Environment.NewLine + "EMAIL;PREF;INTERNET;CHARSET=UTF-8;ENCODING=QUOTED-PRINTABLE:" + EncodeQuotedPrintable(temp);
                         }
                         if (row["Nick Name"].ToString() != "")
                         {
                             temp = row["Nick Name"].ToString().TrimEnd('\0');
-                            data = data + System.Environment.NewLine + "NICKNAME;ENCODING=QUOTED-PRINTABLE:" + temp;
+                            data = data + System.Environment.NewLine + "NICKNAME;CHARSET=UTF-8;ENCODING=QUOTED-PRINTABLE:" + EncodeQuotedPrintable(temp);
                         }
                         inc++;
                         percentage = (inc * 100) / p_dataTableObj.Rows.Count;
@@ -650,25 +656,47 @@ namespace OutlookCachedContactRecovery
                         data = data + System.Environment.NewLine + "END:VCARD";
                         data = data + System.Environment.NewLine;
 
-                        SaveVCard(Path.Combine(p_strDestPath, "Recovered_Contact_" + inc + ".vcf"), data);
+                        if (!SaveVCard(Path.Combine(p_strDestPath, "Recovered_Contact_" + inc + ".vcf"), data))
+                            bRet = false;
                         data = "";
                     }
                     catch (Exception pException)
                     {
                         m_objLogFile.Fatal("exportDataTableToVCARD: Exception exporting contacts no:" + inc + "; Exception 1: " + pException.Message);
+                        bRet = false;
                     }
                 }
             }
             catch (Exception pException)
             {
                 m_objLogFile.Fatal("exportDataTableToVCARD: Exception exporting contacts no:" + pException.Message);
+                bRet = false;
             }
 
             //to update the progress bar with the remaining percentage
             percentage = 100;
             if (exportProgress != null)
                 exportProgress((int)percentage);
-            return true;
+            return bRet;
+        }
+
+        /// <summary>
+        /// Encodes a value as quoted-printable UTF-8, as the vCard lines that carry it say
+        /// </summary>
+        /// <param name="p_strValue"></param>
+        /// <returns></returns>
+        private static string EncodeQuotedPrintable(string p_strValue)
+        {
+            StringBuilder sb = new StringBuilder();
+            byte[] bytes = Encoding.UTF8.GetBytes(p_strValue);
+            for (int i = 0; i < bytes.Length; i++)
+            {
+                if ((bytes[i] > 32 && bytes[i] < 127 && bytes[i] != '=') || (bytes[i] == 32 && i < bytes.Length - 1))
+                    sb.Append((char)bytes[i]);
+                else
+                    sb.Append('=').Append(bytes[i].ToString("X2"));
+            }
+            return sb.ToString();
         }
 
         /// <summary>
@@ -726,7 +754,7 @@ namespace OutlookCachedContactRecovery
                 m_objLogFile.Error("Error :open file :" + f_strFile);
                 return false;
             }
-            NK2File = new BinaryReader(new FileStream(f_strFile, FileMode.Open));
+            NK2File = new BinaryReader(new FileStream(f_strFile, FileMode.Open, FileAccess.Read));
 
             if (NK2File == null)
             {
@@ -1086,7 +1114,8 @@ namespace OutlookCachedContactRecovery
             bool result = true;
             try
             {
-                ReadNK2File(m_strSrcFilePath);
+                if (ReadNK2File(m_strSrcFilePath) == null)
+                    return false;
                 RaiseMailBoxFoundEvent();
                 if (ReadFolder(m_strSrcFilePath))
                     result = true;
@@ -1095,6 +1124,7 @@ namespace OutlookCachedContactRecovery
             }
             catch(Exception eObj)
             {
+                result = false;
             }
             return result;
 
@@ -1346,10 +1376,13 @@ namespace OutlookCachedContactRecovery
 
                 fileStream = new FileStream(p_strDeSerilizeFilePath, FileMode.Open, FileAccess.Read);
                 binformatter = new BinaryFormatter();
+                binformatter.Binder = new ScanDataBinder();
                 m_MailReaderGuid = (Guid)binformatter.Deserialize(fileStream);
                 DicItemInfo = (Dictionary<string, string>)binformatter.Deserialize(fileStream);
                 m_objContactDataTable = (DataTable)binformatter.Deserialize(fileStream);
                 strSrcFilePath = (String)binformatter.Deserialize(fileStream);
+                if (m_objMailbox == null)
+                    m_objMailbox = new Mailbox();
                 m_objMailbox.m_objMailboxID = (MailboxID)binformatter.Deserialize(fileStream);
                 m_StrFileName = (String)binformatter.Deserialize(fileStream);
                 m_bStopProcess = (bool)binformatter.Deserialize(fileStream);
@@ -1364,9 +1397,27 @@ namespace OutlookCachedContactRecovery
             {
                 if (fileStream != null)
                     fileStream.Close();
-                bRet = true;
             }
             return bRet;
+        }
+
+        /// <summary>
+        /// Lets the deserializer make only the types that SerilizeData writes
+        /// </summary>
+        private sealed class ScanDataBinder : SerializationBinder
+        {
+            private static readonly Type[] m_objAllowedTypes = { typeof(Guid), typeof(bool), typeof(DataTable), typeof(Version),
+                typeof(MailboxID), typeof(Dictionary<string, string>), EqualityComparer<string>.Default.GetType(), typeof(KeyValuePair<string, string>) };
+
+            public override Type BindToType(string p_strAssemblyName, string p_strTypeName)
+            {
+                foreach (Type objType in m_objAllowedTypes)
+                {
+                    if (objType.FullName == p_strTypeName)
+                        return objType;
+                }
+                throw new SerializationException("Type not allowed in a saved scan: " + p_strTypeName);
+            }
         }
         #endregion
     }

@@ -724,6 +724,7 @@ namespace OutlookCachedContactRecovery
             }
             catch (Exception exp)
             {
+                flag = false;
             }
             return flag;
         }
