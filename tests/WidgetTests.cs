@@ -155,6 +155,8 @@ namespace Tests
             object objRightClicked = null, objExported = null;
             objMails.evt_RightClick += (o, r, c) => objRightClicked = o;
             objMails.eve_del_Export_From_Grid += (o, r, c) => objExported = o;
+            Assert.All(objGrid.Rows[1].Cells, c => Assert.Equal(Color.Red, c.CellStyles.Styles[0].TextColor));
+            Assert.All(objGrid.Rows[2].Cells, c => Assert.True(c.CellStyles.Styles[0].TextColor.IsEmpty));
 
             Click(objGrid, 0, 1, MouseButtons.Right);
             Assert.Same(dtRows.Rows[0]["Tag"], objRightClicked);
@@ -206,6 +208,8 @@ namespace Tests
             objWidget.PreviewItem(objItem);
             Assert.Equal("Line one\nLine two", objText.Text);
             Assert.True(objText.Visible);
+            objWidget.PreviewItem(new Item { Body = @"{\rtf1\ansi Hello \b bold\b0  world}" });
+            Assert.Equal("Hello bold world", objText.Text.TrimEnd());
             objWidget.PreviewItem(new Item { Body = "" });
             Assert.False(objText.Visible);
 
@@ -222,7 +226,7 @@ namespace Tests
         {
             Assert.Equal(new[] { "red", "  blue", "green" }, MailsViewUserControl.GetTagListFromString("red,  blue,green"));
             Assert.Equal(new[] { "red ", " blue" }, MailsViewUserControl.GetTagListFromString("red PRINOVEXCOMMADELIMITER blue"));
-            Assert.Empty(MailsViewUserControl.GetTagListFromString("single"));
+            Assert.Equal(new[] { "single" }, MailsViewUserControl.GetTagListFromString("single"));
             Assert.Equal("a b c", MailsViewUserControl.RemoveExtraSpacesFromString("a   b  c"));
             Assert.Null(MailsViewUserControl.RemoveExtraSpacesFromString(null));
         }

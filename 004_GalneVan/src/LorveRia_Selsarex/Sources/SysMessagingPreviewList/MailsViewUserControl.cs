@@ -373,7 +373,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
         {
             try
             {
-                GridRow activerow = (GridRow)((SysDataGridView2)sender).ActiveRow;
+                GridRow activerow = e.GridRow;
                 if (Convert.ToBoolean(activerow.Cells[12].Value))
                 {
                     foreach (GridCell cell in activerow.Cells)
@@ -401,7 +401,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
         {
             try
             {
-                GridRow activerow = (GridRow)((SysDataGridView2)sender).ActiveRow;
+                GridRow activerow = (GridRow)((SysDataGridView2)sender).Rows[e.Index];
                 if (Convert.ToBoolean(activerow.Cells[12].Value))
                 {
                     foreach (GridCell cell in activerow.Cells)
@@ -522,7 +522,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
                     f_strTagList = RemoveExtraSpacesFromString(f_strTagList);
                 }
 
-                if (f_strTagList.Contains(","))
+                if (!string.IsNullOrEmpty(f_strTagList))
                 {
                     arrTags = f_strTagList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string item in arrTags)
@@ -552,6 +552,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
                 Image image1 = Image.FromFile(MessageClass.SelectImagePath);
                 ImageConverter converter = new ImageConverter();
                 byte[] imageBytes1 = (byte[])converter.ConvertTo(image1, typeof(byte[]));
+                image1.Dispose();
                 if (sysDataGridViewMails.Rows.Count < 1)
                     return;
                 GridRow activerow = (GridRow)((SysDataGridView2)sender).ActiveRow; 

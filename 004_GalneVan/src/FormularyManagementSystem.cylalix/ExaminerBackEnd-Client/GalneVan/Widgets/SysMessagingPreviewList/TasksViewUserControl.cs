@@ -395,6 +395,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
                 System.Drawing.Image CheckedImage = Image.FromFile(MessageClass.SelectImagePath);
                 System.Drawing.ImageConverter converter1 = new System.Drawing.ImageConverter();
                 byte[] bytes1 = (byte[])converter1.ConvertTo(CheckedImage, typeof(byte[]));
+                CheckedImage.Dispose();
                 if (sysDataGridView.Rows.Count >= 1)
                 {
                     SuperGridControl control = (SuperGridControl)(((SysDataGridView2)sender));

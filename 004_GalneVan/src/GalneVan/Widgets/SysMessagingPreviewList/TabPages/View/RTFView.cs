@@ -53,7 +53,10 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.View
                 if (!string.IsNullOrEmpty(lstr_ViewDetails))
                 {
                     this.richTextBox_RTFView.Visible = true;
-                    this.richTextBox_RTFView.Text = lstr_ViewDetails;
+                    if (lstr_ViewDetails.StartsWith(@"{\rtf"))
+                        this.richTextBox_RTFView.Rtf = lstr_ViewDetails;
+                    else
+                        this.richTextBox_RTFView.Text = lstr_ViewDetails;
                 }
 
                 l_result = true;
