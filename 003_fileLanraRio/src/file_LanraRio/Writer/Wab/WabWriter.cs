@@ -195,7 +195,9 @@ namespace TORTEZA.WabWriter
                         }
                         catch (Exception ex)
                         {
-
+                            MessageClass.ObjLogger.Error("WabWriter->AddItem :: create contact" + ex.Message);
+                            objWAB.Close();
+                            return false;
                         }
                         returnType = true;
                         try
