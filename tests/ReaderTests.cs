@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using OutlookCachedContactRecovery;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
@@ -219,8 +221,8 @@ namespace Tests
         {
             internal static bool Made;
 
-            [System.Runtime.Serialization.OnDeserialized]
-            private void OnDeserialized(System.Runtime.Serialization.StreamingContext p_objContext)
+            [OnDeserialized]
+            private void OnDeserialized(StreamingContext p_objContext)
             {
                 Made = true;
             }
@@ -231,7 +233,7 @@ namespace Tests
         {
             string strSaved = Path.Combine(m_strFolder, "foreign.bin");
             using (FileStream objStream = File.Create(strSaved))
-                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(objStream, new Foreign());
+                new BinaryFormatter().Serialize(objStream, new Foreign());
 
             Assert.False(TestFiles.CreateReader(ThreeContactsNk2(), m_strFolder).DeSerialize(strSaved));
             Assert.False(Foreign.Made);
