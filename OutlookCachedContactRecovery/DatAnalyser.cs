@@ -50,7 +50,7 @@ namespace OutlookCachedContactRecovery
         private int DisplayType;
         private bool SendRichInfo;
         private int f_intTolCnt = 0;
-        private static int i = 0;
+        private static int m_intContactIndex = 0;
 
         private bool m_bStopProcess = false;
         public System.Data.DataTable m_objContactDataTable = null;
@@ -84,23 +84,23 @@ namespace OutlookCachedContactRecovery
         /// </summary>
         public string m_strDestFolderPath
         {
-            get { return strSrcFilePath; }
-
-            set { strSrcFilePath = value; }
-        }
-
-        private string strSrcFilePath=string.Empty;
-        /// <summary>
-        /// Gets and Sets the Source File Path
-        /// </summary>
-        public string m_strSrcFilePath
-        {
             get { return strDestFolderPath; }
 
             set { strDestFolderPath = value; }
         }
 
-        private string strDestFolderPath = string.Empty;
+        private string strDestFolderPath=string.Empty;
+        /// <summary>
+        /// Gets and Sets the Source File Path
+        /// </summary>
+        public string m_strSrcFilePath
+        {
+            get { return strSrcFilePath; }
+
+            set { strSrcFilePath = value; }
+        }
+
+        private string strSrcFilePath = string.Empty;
         private long CoveredBytes = 0;
         private int SizeOfData=0;
         private string IDString = "";
@@ -596,19 +596,19 @@ namespace OutlookCachedContactRecovery
             {
                 DataRow[] dritems = m_objContactDataTable.Select();
                 
-                for (i = 0; i < dritems.Length; i++)
+                for (m_intContactIndex = 0; m_intContactIndex < dritems.Length; m_intContactIndex++)
                 {
-                        contact = ProcesscontactItem(dritems[i]);
+                        contact = ProcesscontactItem(dritems[m_intContactIndex]);
                         contact.Contact_ID.m_objFolderID = m_objFolder.m_objFolderID;
                         if (!DicItemInfo.ContainsKey(contact.Contact_ID.strContactID))
                         {
-                            DicItemInfo.Add(contact.Contact_ID.strContactID, dritems[i]["Nick Name"].ToString());
+                            DicItemInfo.Add(contact.Contact_ID.strContactID, dritems[m_intContactIndex]["Nick Name"].ToString());
                         }
                         if (eventContactFound != null)
                             eventContactFound(contact);
                         fldrItemcount++;
                 }
-                i = 0;
+                m_intContactIndex = 0;
             }
             catch (Exception expVariable) { }
 
@@ -653,7 +653,7 @@ namespace OutlookCachedContactRecovery
             {
                 item = new ContactItem();
                 item.Contact_ID = new ContactID();
-                item.Contact_ID.strContactID = i.ToString();
+                item.Contact_ID.strContactID = m_intContactIndex.ToString();
                 item.NickName = dataRow["Nick Name"].ToString();
                 item.Email1Address = dataRow["Email Address"].ToString();
                 item.Email1DisplayName = dataRow["Display Name"].ToString();

@@ -28,7 +28,7 @@ namespace OutlookCachedContactRecovery
         internal static bool m_StopFlag = false;
         BinaryReader NK2File;
         bool m_bStopProcess;
-        static int i = 0;
+        static int m_intContactIndex = 0;
         bool IsDeSerialize = false;
         int f_intTolCnt = 0;
         static int ID = 0;
@@ -70,17 +70,17 @@ namespace OutlookCachedContactRecovery
             get { return m_MailReaderGuid; }
             set { m_MailReaderGuid = value; }
         }
-        string strSrcFilePath = string.Empty;
-        public string m_strDestFolderPath
-        {
-            get { return strSrcFilePath; }
-            set { strSrcFilePath = value; }
-        }
         string strDestFolderPath = string.Empty;
-        public string m_strSrcFilePath
+        public string m_strDestFolderPath
         {
             get { return strDestFolderPath; }
             set { strDestFolderPath = value; }
+        }
+        string strSrcFilePath = string.Empty;
+        public string m_strSrcFilePath
+        {
+            get { return strSrcFilePath; }
+            set { strSrcFilePath = value; }
         }
         string m_StrFileName = string.Empty;
         /// <summary>
@@ -115,14 +115,14 @@ namespace OutlookCachedContactRecovery
             InitializeContactDataTable();
         }
 
-        public bool RecoverContacts(uint m_intOffset, string f_strNK2FilePath, string f_strFileData)
+        public bool RecoverContacts(uint f_intOffset, string f_strNK2FilePath, string f_strFileData)
         {
             int len = 0;
-            m_intOffset -= 4;
+            f_intOffset -= 4;
             try
             {
-                NK2File.BaseStream.Seek(m_intOffset, SeekOrigin.Begin);
-                offset.startOffset = (int)(len = (int)(m_intOffset));
+                NK2File.BaseStream.Seek(f_intOffset, SeekOrigin.Begin);
+                offset.startOffset = (int)(len = (int)(f_intOffset));
                 offset.startOffset++;
             }
             catch (Exception pException)
@@ -375,7 +375,7 @@ namespace OutlookCachedContactRecovery
             }
             // To verify there exists no collapsed Entries from our Signature
             string data = "";
-            uint temp1 = (uint)m_intOffset + 1;
+            uint temp1 = (uint)f_intOffset + 1;
             data = temp1.ToString() + "," + len.ToString();
             if (indicator < 12)
             {
@@ -423,7 +423,7 @@ namespace OutlookCachedContactRecovery
         public DataTable ReadNK2File(string f_strNK2FilePath)
         {
             bool ret = true;
-            uint m_intOffset = 0;
+            uint intOffset = 0;
             int cnt = 0;
             int percentage = 0;
             try
@@ -450,10 +450,10 @@ namespace OutlookCachedContactRecovery
                     temp = fileData.IndexOf("1F000160", temp);
                     if (temp != -1)
                     {
-                        m_intOffset = (uint)(temp + 1);
-                        m_intOffset = m_intOffset / 2;
+                        intOffset = (uint)(temp + 1);
+                        intOffset = intOffset / 2;
                         temp = temp + 2;
-                        ret = RecoverContacts(m_intOffset, f_strNK2FilePath, fileData);
+                        ret = RecoverContacts(intOffset, f_strNK2FilePath, fileData);
                         if (!ret)
                         {
                             break;
@@ -980,25 +980,25 @@ namespace OutlookCachedContactRecovery
         {
             ContactItem objContactItem = null;
             uint uiItemCount = 0;
-            p_objFolderIds.m_FolderType = 0x00000007; // for contacts
+            p_objFolderIds.m_FolderType = (int)FolderType.cFolderContact;
 
             try
             {
                 DataRow[] Dt_row = m_objContactDataTable.Select();
-                for (i = 0; i < Dt_row.Length; i++)
+                for (m_intContactIndex = 0; m_intContactIndex < Dt_row.Length; m_intContactIndex++)
                 {
-                    objContactItem = ProcesscontactItem(Dt_row[i]);
+                    objContactItem = ProcesscontactItem(Dt_row[m_intContactIndex]);
                     objContactItem.Contact_ID.m_objFolderID = m_objFolder.m_objFolderID;
                     if (!DicItemInfo.ContainsKey(objContactItem.Contact_ID.strContactID))
                     {
-                        DicItemInfo.Add(objContactItem.Contact_ID.strContactID, Dt_row[i]["Nick Name"].ToString());
+                        DicItemInfo.Add(objContactItem.Contact_ID.strContactID, Dt_row[m_intContactIndex]["Nick Name"].ToString());
                     }
 
                     if (eventContactFound != null)
                         eventContactFound(objContactItem);
                     uiItemCount++;
                 }
-                i = 0;
+                m_intContactIndex = 0;
             }
             catch (Exception pException)
             { }
@@ -1052,7 +1052,7 @@ namespace OutlookCachedContactRecovery
             {
                 objContactItem = new ContactItem();
                 objContactItem.Contact_ID = new ContactID();
-                objContactItem.Contact_ID.strContactID = i.ToString();
+                objContactItem.Contact_ID.strContactID = m_intContactIndex.ToString();
                 objContactItem.NickName = dataRow["Nick Name"].ToString();
                 objContactItem.Email1Address = dataRow["Email Address"].ToString();
                 objContactItem.Email1DisplayName = dataRow["Display Name"].ToString();
@@ -1298,7 +1298,7 @@ namespace OutlookCachedContactRecovery
                 binformatter.Serialize(fileStream, m_MailReaderGuid);
                 binformatter.Serialize(fileStream, DicItemInfo);
                 binformatter.Serialize(fileStream, m_objContactDataTable);
-                binformatter.Serialize(fileStream, strSrcFilePath);
+                binformatter.Serialize(fileStream, strDestFolderPath);
                 binformatter.Serialize(fileStream, m_objMailbox.m_objMailboxID);
                 binformatter.Serialize(fileStream, m_StrFileName);
                 binformatter.Serialize(fileStream, m_bStopProcess);
@@ -1380,7 +1380,7 @@ namespace OutlookCachedContactRecovery
                 m_MailReaderGuid = (Guid)binformatter.Deserialize(fileStream);
                 DicItemInfo = (Dictionary<string, string>)binformatter.Deserialize(fileStream);
                 m_objContactDataTable = (DataTable)binformatter.Deserialize(fileStream);
-                strSrcFilePath = (String)binformatter.Deserialize(fileStream);
+                strDestFolderPath = (String)binformatter.Deserialize(fileStream);
                 if (m_objMailbox == null)
                     m_objMailbox = new Mailbox();
                 m_objMailbox.m_objMailboxID = (MailboxID)binformatter.Deserialize(fileStream);
