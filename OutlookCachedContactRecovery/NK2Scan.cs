@@ -122,7 +122,7 @@ namespace OutlookCachedContactRecovery
             try
             {
                 NK2File.BaseStream.Seek(f_intOffset, SeekOrigin.Begin);
-                offset.startOffset = (int)(len = (int)(f_intOffset));
+                offset.startOffset = len = (int)f_intOffset;
                 offset.startOffset++;
             }
             catch (Exception pException)
@@ -171,7 +171,7 @@ namespace OutlookCachedContactRecovery
                     m_intProTag = NK2File.ReadInt32();
                     len += 4;
                     m_intProType = (ushort)m_intProTag;
-                    m_intProId = (int)(m_intProTag >> 16);
+                    m_intProId = m_intProTag >> 16;
                     m_intReservedData = NK2File.ReadInt32();
                     len += 4;
                     m_intValueUnion = NK2File.ReadInt64();
@@ -224,30 +224,26 @@ namespace OutlookCachedContactRecovery
                         case HeaderConstants.PT_STRING8:
                             m_intByteSize = NK2File.ReadInt32();
                             len += 4;
-                            byte[] strString8 = new byte[m_intByteSize];
-                            strString8 = NK2File.ReadBytes(m_intByteSize);
+                            byte[] strString8 = NK2File.ReadBytes(m_intByteSize);
                             len += m_intByteSize;
                             Value = new ASCIIEncoding().GetString(strString8);
                             break;
                         case HeaderConstants.PT_UNICODE:
                             m_intByteSize = NK2File.ReadInt32();
                             len += 4;
-                            byte[] strUnicode = new byte[m_intByteSize];
-                            strUnicode = NK2File.ReadBytes(m_intByteSize);
+                            byte[] strUnicode = NK2File.ReadBytes(m_intByteSize);
                             len += m_intByteSize;
                             Value = new UnicodeEncoding().GetString(strUnicode);
                             break;
                         case HeaderConstants.PT_CLSID:
-                            byte[] strClsid = new byte[16];
-                            strClsid = NK2File.ReadBytes(16);
+                            byte[] strClsid = NK2File.ReadBytes(16);
                             len += 16;
                             Value = strClsid.ToString();
                             break;
                         case HeaderConstants.PT_BINARY:
                             m_intByteSize = NK2File.ReadInt32();
                             len += 4;
-                            byte[] strBinary = new byte[m_intByteSize];
-                            strBinary = NK2File.ReadBytes(m_intByteSize);
+                            byte[] strBinary = NK2File.ReadBytes(m_intByteSize);
                             len += m_intByteSize;
                             Value = new ASCIIEncoding().GetString(strBinary);
                             break;
@@ -375,7 +371,7 @@ namespace OutlookCachedContactRecovery
             }
             // To verify there exists no collapsed Entries from our Signature
             string data = "";
-            uint temp1 = (uint)f_intOffset + 1;
+            uint temp1 = f_intOffset + 1;
             data = temp1.ToString() + "," + len.ToString();
             if (indicator < 12)
             {
@@ -596,13 +592,13 @@ namespace OutlookCachedContactRecovery
                     iNoOfContacts++;
                     percentage = (iNoOfContacts * 100) / f_objContactDataTable.Rows.Count;
                     if (exportProgress != null)
-                        exportProgress((int)percentage);
+                        exportProgress(percentage);
                 }
                 //Close the file
                 streamWriter.Close();
                 percentage = 100;
                 if (exportProgress != null)
-                    exportProgress((int)percentage);
+                    exportProgress(percentage);
                 return true;
             }
             catch (Exception pException)
@@ -650,7 +646,7 @@ namespace OutlookCachedContactRecovery
                         percentage = (inc * 100) / p_dataTableObj.Rows.Count;
                         if ((exportProgress != null) && ((percentage - lastPercentage) >= 5))
                         {
-                            exportProgress((int)percentage);
+                            exportProgress(percentage);
                             lastPercentage = percentage;
                         }
                         data = data + System.Environment.NewLine + "END:VCARD";
@@ -676,7 +672,7 @@ namespace OutlookCachedContactRecovery
             //to update the progress bar with the remaining percentage
             percentage = 100;
             if (exportProgress != null)
-                exportProgress((int)percentage);
+                exportProgress(percentage);
             return bRet;
         }
 
@@ -922,7 +918,7 @@ namespace OutlookCachedContactRecovery
                     }
                     // Added the below NULL check for each function, to update the progress bar
                     if(updateProgress != null)
-                        updateProgress((int)percent);
+                        updateProgress(percent);
                 }
                 catch (Exception pException)
                 {
