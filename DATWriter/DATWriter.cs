@@ -99,7 +99,6 @@ namespace DATWriter
                 bReader.ReadBytes(12);
                 int noOfContacts = bReader.ReadInt32();
                 bReader.Close();
-                string DestinationBytesHex = BitConverter.ToString(buffDest);
 
                 if (noOfContacts + 1 >= 1000)
                 {
@@ -130,9 +129,6 @@ namespace DATWriter
                         count++;
                     }
 
-                    DestinationBytesHex = BitConverter.ToString(copyFileData);
-                    string sourceBytesHex = BitConverter.ToString(buff);
-
                     byte[] arrayBytes = new byte[buffDest.Length + copyFileData.Length];
 
                     count = 0;
@@ -156,7 +152,6 @@ namespace DATWriter
                     }
 
                     noOfContacts++;
-                    DestinationBytesHex = BitConverter.ToString(arrayBytes);
 
                     System.IO.File.WriteAllBytes(p_objParams.DestinationFolderPath, arrayBytes);
 
