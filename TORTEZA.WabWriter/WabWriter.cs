@@ -74,16 +74,15 @@ namespace TORTEZA.WabWriter
                     }
                     try
                     {
-                        string Res = "";
-                        Res = DateTime.Now.ToString("dd-MM-yyyy hh-mm-ss");
-                        Res = Res.Replace(" ", "-");
-                        m_DestinationFilePath = Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + Res + ".wab");
+                        string strTimeStamp = DateTime.Now.ToString("dd-MM-yyyy hh-mm-ss");
+                        strTimeStamp = strTimeStamp.Replace(" ", "-");
+                        m_DestinationFilePath = Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + strTimeStamp + ".wab");
                         FileStream objFileStream;
                         if (File.Exists(m_DestinationFilePath))
                         {
                             int counter = 1;
-                            while (File.Exists(Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + Res + "(" + counter++ + ").wab"))) ;
-                            m_DestinationFilePath = Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + Res + "(" + (counter -= 1) + ").wab");
+                            while (File.Exists(Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + strTimeStamp + "(" + counter++ + ").wab"))) ;
+                            m_DestinationFilePath = Path.Combine(m_DestinationFolderPath, "OutlookContacts-" + strTimeStamp + "(" + (counter -= 1) + ").wab");
 
                         }
                         objFileStream = File.Create(m_DestinationFilePath);
@@ -122,8 +121,8 @@ namespace TORTEZA.WabWriter
 
         public bool AddItem(Folder p_objFolder, CreateParams p_objParams)
         {
-            wjwabClass objWAB = null; ;
-            bool returnType = false;
+            wjwabClass objWAB = null;
+            bool returnValue = false;
             try
             {
                 if (p_objParams.objGenericMsgItem is ContactItem)
@@ -133,7 +132,7 @@ namespace TORTEZA.WabWriter
                     {
                         MessageClass.ObjLogger.Error("" + m_DestinationFilePath);
                         MessageClass.ObjLogger.Error("File Openning Fail." + (p_objParams.objGenericMsgItem as ContactItem).FileAs);
-                        returnType = false;
+                        returnValue = false;
                     }
                     else
                     {
@@ -170,7 +169,6 @@ namespace TORTEZA.WabWriter
 
                         if (objWAB.GetCount() > 0)
                         {
-                            int b = objWAB.SelectByEmail(objContact.Email1Address.ToString());
                             if (objWAB.SelectByEmail(objContact.Email1Address.ToString()) == 1)
                             {
 
@@ -188,7 +186,7 @@ namespace TORTEZA.WabWriter
                                 int counter = 0;
                                 while (objWAB.CreateNew(name + "(" + ++counter + ")", objContact.Email1Address.ToString()) == 0)
                                 {
-                                    returnType = true;
+                                    returnValue = true;
                                 }
                             }
 
@@ -199,7 +197,7 @@ namespace TORTEZA.WabWriter
                             objWAB.Close();
                             return false;
                         }
-                        returnType = true;
+                        returnValue = true;
                         try
                         {
 
@@ -226,7 +224,7 @@ namespace TORTEZA.WabWriter
                             Int16 CountLater;
                             if (!string.IsNullOrEmpty(objContact.CompanyName))
                             {
-                                int CountNo=objWAB.SetValue("CompanyName", objContact.CompanyName.ToString());
+                                objWAB.SetValue("CompanyName", objContact.CompanyName.ToString());
                             }
                             if (!string.IsNullOrEmpty(objContact.Title))
                             {
@@ -248,7 +246,7 @@ namespace TORTEZA.WabWriter
                             }
                             if (!string.IsNullOrEmpty(objContact.HomeTelephoneNumber))
                             {
-                                int CountNo1=objWAB.SetValue("HomePhone", objContact.HomeTelephoneNumber.ToString());
+                                objWAB.SetValue("HomePhone", objContact.HomeTelephoneNumber.ToString());
                             }
                             if (!string.IsNullOrEmpty(objContact.HomeFaxNumber))
                             {
@@ -256,11 +254,11 @@ namespace TORTEZA.WabWriter
                             }
                             if (!string.IsNullOrEmpty(objContact.BusinessTelephoneNumber))
                             {
-                                int CountNo2=objWAB.SetValue("BusinessPhone", objContact.BusinessTelephoneNumber.ToString());
+                                objWAB.SetValue("BusinessPhone", objContact.BusinessTelephoneNumber.ToString());
                             }
                             if (!string.IsNullOrEmpty(objContact.BusinessFaxNumber))
                             {
-                                int CountNo3=objWAB.SetValue("BusinessFax", objContact.BusinessFaxNumber.ToString());
+                                objWAB.SetValue("BusinessFax", objContact.BusinessFaxNumber.ToString());
                             }
                             if (!string.IsNullOrEmpty(objContact.MobileTelephoneNumber))
                             {
@@ -467,7 +465,7 @@ namespace TORTEZA.WabWriter
                             CountLater = objWAB.GetCount();
                             if (CountBefore == CountLater)
                             {
-                                if (((ContactItem)p_objParams.objGenericMsgItem).Email1Address.StartsWith("UnknownE-mail"))
+                                if (objContact.Email1Address.StartsWith("UnknownE-mail"))
                                 {
                                     Emailcounter--;
                                 }
@@ -494,7 +492,7 @@ namespace TORTEZA.WabWriter
                 }
                 else
                 {
-                    returnType = false;
+                    returnValue = false;
                 }
             }
             catch (Exception exc)
@@ -503,7 +501,7 @@ namespace TORTEZA.WabWriter
                 MessageClass.ObjLogger.Error("WabWriter->AddItem :: " + exc.StackTrace);
                 
             }
-            return returnType;
+            return returnValue;
         }
 
         public Guid GetWriterID()
