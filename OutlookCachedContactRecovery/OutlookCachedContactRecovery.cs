@@ -1,7 +1,6 @@
 using System;
 using System.Data.OleDb;
 using System.IO;
-using System.Runtime.CompilerServices;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
@@ -12,7 +11,6 @@ namespace OutlookCachedContactRecovery
 {
     class OutlookCachedContactFactoryClass : IReaderFactory2
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override IReader2 CreateInstance(CreateParam p_objCreateInstanceParams, string p_strkey)
         {
             if (string.IsNullOrEmpty(p_strkey)) throw new ArgumentNullException("p_strkey");
