@@ -487,7 +487,6 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
                 {
                     for (int i = 0; i < Tags.Length; i++)
                     {
-                        int nCount = 0;
                         if ((i + 1 < Tags.Length) && Tags[i] == ' ' && Tags[i + 1] == ' ')
                         {
                             continue;

@@ -12,7 +12,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
         /// <summary>
         /// Whether a view with nothing to preview shows the start page image rather than the no-preview one
         /// </summary>
-        internal static bool IsSatrtImage = false;
+        internal static bool IsStartImage = false;
         internal static Image bit_Image_HomePage = null;
         internal static string str_Image_HomePageFilePath = null;
         internal static string str_Image_NoPreviewAvailableFilePath = null;

@@ -261,7 +261,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
 
                 sysDataGridView.CellClick += SysDataGridView_CellClick;
 
-                sysDataGridView.event_AddRowsToGridView += new SysDataGridView2.AddRowObjectDelegate(dataGridView_MailItems_event_AddRowsToGridView);
+                sysDataGridView.event_AddRowsToGridView += new SysDataGridView2.AddRowObjectDelegate(dataGridView_TaskItems_event_AddRowsToGridView);
 
                 sysDataGridView.PrimaryGrid.ShowRowHeaders = false;
                 sysDataGridView.GridMode = GalneVan.Tools.SysGridView2.Enumerators.Mode.DataGridView;
@@ -283,7 +283,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
                 m_CkBox.KeyDown += new System.Windows.Forms.KeyEventHandler(m_CkBox_KeyDown);
                 m_CkBox.KeyUp += new System.Windows.Forms.KeyEventHandler(m_CkBox_KeyUp);
 
-                this.sysDataGridView.Controls.Add(m_CkBox); ;
+                this.sysDataGridView.Controls.Add(m_CkBox);
 
                 m_CkBox.Enabled = false;
 
@@ -306,7 +306,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
             {
                 if (sysDataGridView.Rows.Count > 1)
                 {
-                    SuperGridControl control = (SuperGridControl)(((SysDataGridView2)sender));
+                    SuperGridControl control = (SuperGridControl)sender;
                     DevComponents.DotNetBar.SuperGrid.GridRow gridrow = (DevComponents.DotNetBar.SuperGrid.GridRow)(control.ActiveRow);
                     sysDataGridView.m_dtCacheSource.Rows[gridrow.Cells[0].RowIndex]["Select All"] = (Properties.Resources._checked);
                 }
@@ -330,7 +330,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
             {
                 if (sysDataGridView.Rows.Count > 1)
                 {
-                    SuperGridControl control = (SuperGridControl)(((SysDataGridView2)sender));
+                    SuperGridControl control = (SuperGridControl)sender;
                     DevComponents.DotNetBar.SuperGrid.GridRow gridrow = (DevComponents.DotNetBar.SuperGrid.GridRow)(control.ActiveRow);
                     sysDataGridView.m_dtCacheSource.Rows[gridrow.Cells[0].RowIndex]["Select All"] = (Properties.Resources._checked);
                 }
@@ -354,7 +354,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
             {
                 if (sysDataGridView.Rows.Count > 1)
                 {
-                    SuperGridControl control = (SuperGridControl)(((SysDataGridView2)sender));
+                    SuperGridControl control = (SuperGridControl)sender;
                     DevComponents.DotNetBar.SuperGrid.GridRow gridrow = (DevComponents.DotNetBar.SuperGrid.GridRow)(control.ActiveRow);
                     sysDataGridView.m_dtCacheSource.Rows[gridrow.Cells[0].RowIndex]["Select All"] = (Properties.Resources._checked);
                 }
@@ -382,7 +382,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
         private bool ProcessChkedChange = true;
         private System.Data.DataTable m_DataTable = null;
 
-        bool dataGridView_MailItems_event_AddRowsToGridView(System.Data.DataRow p_dataRow, DevComponents.DotNetBar.SuperGrid.GridVirtualRowEventArgs e)
+        bool dataGridView_TaskItems_event_AddRowsToGridView(System.Data.DataRow p_dataRow, DevComponents.DotNetBar.SuperGrid.GridVirtualRowEventArgs e)
         {
             return sysDataGridView.AddRowObject(p_dataRow, e);
         }
@@ -398,7 +398,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
                 CheckedImage.Dispose();
                 if (sysDataGridView.Rows.Count >= 1)
                 {
-                    SuperGridControl control = (SuperGridControl)(((SysDataGridView2)sender));
+                    SuperGridControl control = (SuperGridControl)sender;
                     DevComponents.DotNetBar.SuperGrid.GridRow detailgridrow = (DevComponents.DotNetBar.SuperGrid.GridRow)(control.ActiveRow);
                     f_TaskObj = detailgridrow.Cells[9].Value;
                     RowIndex = e.GridCell.RowIndex;

@@ -99,7 +99,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.View
         {
             try
             {
-                CLASS_NAME = Convert.ToString(this.GetType().Name);
+                CLASS_NAME = this.GetType().Name;
                 InitializeComponent();
                 this.Dock = DockStyle.Fill;
                 createPresenter();
@@ -137,7 +137,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.View
         {
             try
             {
-                if (MessageClass.IsSatrtImage)
+                if (MessageClass.IsStartImage)
                 {
                     if (MessageClass.bit_Image_HomePage != null)
                     {
