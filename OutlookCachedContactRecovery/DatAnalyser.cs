@@ -307,8 +307,7 @@ namespace OutlookCachedContactRecovery
                                 f_intTolCnt++;
                                 System.Data.DataRow dataRow = m_objContactDataTable.NewRow();
                                 Offsets.endOffset = (int)CoveredBytes - 4;
-                                String str="";
-                                str = Offsets.startOffset.ToString() + ","+ Offsets.endOffset.ToString();
+                                String str = Offsets.startOffset.ToString() + ","+ Offsets.endOffset.ToString();
                                 bflag = true;
                                 m_ContactId_ContactOffset.Add(count.ToString(), new Offset(Offsets));
                                 count++;
@@ -444,8 +443,7 @@ namespace OutlookCachedContactRecovery
                                 f_intTolCnt++;
                                 System.Data.DataRow dataRow = m_objContactDataTable.NewRow();
                                 Offsets.endOffset = (int)CoveredBytes - 4;
-                                String str = "";
-                                str = Offsets.startOffset.ToString() + "," + Offsets.endOffset.ToString();
+                                String str = Offsets.startOffset.ToString() + "," + Offsets.endOffset.ToString();
                                 bflag = true;
                                 m_ContactId_ContactOffset.Add(count.ToString(), new Offset(Offsets));
                                 count++;
