@@ -203,7 +203,7 @@ namespace OutlookCachedContactRecovery
                 {
                     flag = true;
                     bool bflag = true;
-                    while (FileSize > CoveredBytes)
+                    while (FileSize > CoveredBytes && !m_StopFlag)
                     {
                         switch (IDString)
                         {
@@ -319,6 +319,7 @@ namespace OutlookCachedContactRecovery
                                 dataRow["Dropdown Display Name"] = DropdownDisplayName;
                                 try { m_objContactDataTable.Rows.Add(dataRow); }
                                 catch (Exception expVariable) { };
+                                EntryId = DisplayName = Nickname = EmailAddress = DropdownDisplayName = "";
 
                                 break;
                             default: break;
@@ -339,14 +340,14 @@ namespace OutlookCachedContactRecovery
                     {
                         flag = true;
                         bool bflag = true;
-                    while (FileSize > CoveredBytes)
+                    while (FileSize > CoveredBytes && !m_StopFlag)
                     {
                         switch (IDString)
                         {
                             case "1F-00-01-60":
                                 if (count == 0)
                                 {
-                                    Offsets.startOffset = 17;
+                                    Offsets.startOffset = 21;
                                 }
                                 else if (bflag)
                                 {
@@ -455,6 +456,7 @@ namespace OutlookCachedContactRecovery
                                 dataRow["Dropdown Display Name"] = DropdownDisplayName;
                                 try { m_objContactDataTable.Rows.Add(dataRow); }
                                 catch (Exception expVariable) { };
+                                EntryId = DisplayName = Nickname = EmailAddress = DropdownDisplayName = "";
 
                                 break;
                             default: break;
@@ -608,7 +610,10 @@ namespace OutlookCachedContactRecovery
                 }
                 m_intContactIndex = 0;
             }
-            catch (Exception expVariable) { }
+            catch (Exception expVariable)
+            {
+                m_objLogFile.Error("Error : class:DATScan " + methodName + " :" + expVariable.Message);
+            }
 
                 return fldrItemcount;
         }
@@ -664,7 +669,10 @@ namespace OutlookCachedContactRecovery
                 item.m_objIPMClassType = IPMClassType.DAT_CONTACT;
                 #endregion Assign_Item_Type
             }
-            catch (Exception expVar) { }
+            catch (Exception expVar)
+            {
+                m_objLogFile.Error("Error : class:DATScan ProcesscontactItem :" + expVar.Message);
+            }
             return item;
         }
 
@@ -691,6 +699,7 @@ namespace OutlookCachedContactRecovery
         public void Reset()
         {
             m_bStopProcess = false;
+            m_StopFlag = false;
         }
 
         public Guid GetReaderGuid()
@@ -703,7 +712,8 @@ namespace OutlookCachedContactRecovery
             bool flag = true;
             try
             {
-                ReadDatFile(m_strSrcFilePath);
+                if (!ReadDatFile(m_strSrcFilePath))
+                    return false;
                 String[] dirPath = m_strSrcFilePath.Split(new char[] { '\\', '/' });
                 String folderpath = dirPath[(dirPath.Length) - 1];
                 m_objMailbox = new Mailbox();
@@ -722,6 +732,7 @@ namespace OutlookCachedContactRecovery
             }
             catch (Exception exp)
             {
+                m_objLogFile.Error("Error : class:DATScan Scan :" + exp.Message);
                 flag = false;
             }
             return flag;

@@ -426,6 +426,9 @@ namespace OutlookCachedContactRecovery
             {
                 if (!OpenFile(f_strNK2FilePath))
                     return null;
+                m_objContactDataTable.Rows.Clear();
+                m_ContactId_ContactOffset.Clear();
+                f_intTolCnt = 0;
                 byte[] data = NK2File.ReadBytes((int)NK2File.BaseStream.Length);
                 string fileData = BitConverter.ToString(data);
                 fileData = fileData.Replace("-", "");
@@ -440,7 +443,7 @@ namespace OutlookCachedContactRecovery
                     }
                 }
                 temp = 0;
-                while (temp != -1)
+                while (temp != -1 && !m_StopFlag)
                 {
                     percentage = ((cnt++) * 100) / Math.Max(f_intTolCnt, 1);
                     temp = fileData.IndexOf("1F000160", temp);
@@ -605,6 +608,11 @@ namespace OutlookCachedContactRecovery
             {
                 m_objLogFile.Error("exportDataTableToCSV: Exception exporting contacts:" + iNoOfContacts + "; Exception 2: " + pException.Message);
                 return false;
+            }
+            finally
+            {
+                if (streamWriter != null)
+                    streamWriter.Close();
             }
         }
 
@@ -923,6 +931,7 @@ namespace OutlookCachedContactRecovery
                 catch (Exception pException)
                 {
                     m_objLogFile.Error("Error : Exporting data rows");
+                    rdoSession.Logoff();
                     return false;
                 }
             }
@@ -997,7 +1006,9 @@ namespace OutlookCachedContactRecovery
                 m_intContactIndex = 0;
             }
             catch (Exception pException)
-            { }
+            {
+                m_objLogFile.Error("Error : class:NK2Scan GetFolderItems :" + pException.Message);
+            }
             return uiItemCount;
         }
         public ContactItem GetContactItemFromSysContactId(ContactID p_objContactID)
@@ -1073,7 +1084,9 @@ namespace OutlookCachedContactRecovery
                 objContactItem.m_objIPMClassType = IPMClassType.cIPM_Contact;
             }
             catch (Exception pException)
-            { }
+            {
+                m_objLogFile.Error("Error : class:NK2Scan ProcesscontactItem :" + pException.Message);
+            }
             return objContactItem;
         }
         public AppointmentItem GetCalendar(GetParams p_objGetParams, AppointmentID p_objCalendarID)
@@ -1099,6 +1112,7 @@ namespace OutlookCachedContactRecovery
         public void Reset()
         {
             m_bStopProcess = false;
+            m_StopFlag = false;
         }
 
         public Guid GetReaderGuid()
@@ -1120,6 +1134,7 @@ namespace OutlookCachedContactRecovery
             }
             catch(Exception eObj)
             {
+                m_objLogFile.Error("Error : class:NK2Scan Scan :" + eObj.Message);
                 result = false;
             }
             return result;

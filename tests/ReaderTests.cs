@@ -85,7 +85,7 @@ namespace Tests
             Assert.Empty(TestFiles.Recover(TestFiles.CreateReader(strPath, m_strFolder), out objFolder));
             Assert.Equal(0, objFolder.FolderItemCount);
 
-            // a second scan by the same reader fails on the contact ids it has already given
+            // a second scan by the same reader reads the file again
             strPath = Nk2(TestFiles.Row("ann", "Ann Lee", "ann@example.org", "Ann"));
             IReader2 objReader = TestFiles.CreateReader(strPath, m_strFolder);
             objReader.Scan(new ScanParams());
