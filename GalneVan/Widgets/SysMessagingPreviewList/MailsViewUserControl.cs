@@ -127,6 +127,8 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
                 }
                 else
                 {
+                    sysBtnExport.Enabled = true;
+                    m_CkBox.Checked = false;
                     sysDataGridViewMails.SetVirtualDataSource(p_DataTable);
                     DoubleBuffered(sysDataGridViewMails, true);
                 }

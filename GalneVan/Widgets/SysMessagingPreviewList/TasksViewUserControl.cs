@@ -78,6 +78,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
             }
             catch (Exception err)
             {
+                MainUserControl.LogError(CLASS_NAME, "TasksViewUserControl", err);
             }
         }
         #endregion
@@ -109,6 +110,8 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
                     sysDataGridView.Invoke(new m_AssignDataTable(AssignDataTable), new Object[] { p_DataTable });
                     return;
                 }
+                this.sysBtnExport.Enabled = true;
+                m_CkBox.Checked = false;
 
                 sysDataGridView.SetVirtualDataSource(p_DataTable);
                 DoubleBuffered(this.sysDataGridView, true);

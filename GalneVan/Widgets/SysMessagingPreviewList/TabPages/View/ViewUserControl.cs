@@ -326,8 +326,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.View
             {
                 if (this.InvokeRequired)
                 {
-                    this.Invoke(new delegate_LoadView(ObjViewPresenter_OnLoadViewDetails), new object[] { p_viewDetails });
-                    return false;
+                    return (bool)this.Invoke(new delegate_LoadView(ObjViewPresenter_OnLoadViewDetails), new object[] { p_viewDetails });
                 }
                 else
                 {
