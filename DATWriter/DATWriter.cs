@@ -100,7 +100,7 @@ namespace DATWriter
                 int noOfContacts = bReader.ReadInt32();
                 bReader.Close();
 
-                if (noOfContacts + 1 >= 1000)
+                if (noOfContacts + 1 > 1000)
                 {
                     if (flag)
                     {

@@ -57,13 +57,13 @@ namespace Tests
         }
 
         [Fact]
-        public void DatWriterRefusesTheThousandthContact()
+        public void DatWriterRefusesAContactBeyondTheThousandth()
         {
             Folder objFolder;
             ContactItem objContact = Recover("Outlook.NK2", TestFiles.NK2Header, out objFolder, TestFiles.Row("ann", "Ann Lee", "ann@example.org", "Ann"))[0];
             string strDat = TestFiles.Write(Path.Combine(m_strFolder, "Full.dat"), TestFiles.DATHeader);
             byte[] objFull = File.ReadAllBytes(strDat);
-            BitConverter.GetBytes(999).CopyTo(objFull, 12);
+            BitConverter.GetBytes(1000).CopyTo(objFull, 12);
             File.WriteAllBytes(strDat, objFull);
             IWriter objWriter = CreateWriter("DATWriter", strDat);
             objWriter.GetType().GetField("flag").SetValue(null, false);
