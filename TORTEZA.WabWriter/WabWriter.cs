@@ -161,7 +161,7 @@ namespace TORTEZA.WabWriter
                             objContact.Email1Address = "UnknownE-mail" + ++Emailcounter;
 
                         }
-                        if (name == " ")
+                        if (string.IsNullOrWhiteSpace(name))
                         {
                             name = "UnknownName" + ++NameCounter;
 
@@ -335,11 +335,11 @@ namespace TORTEZA.WabWriter
                             }
                             if (!string.IsNullOrEmpty(objContact.Fax2EmailAddress))
                             {
-                                objWAB.SetValue("Email1Address", objContact.Fax2EmailAddress.ToString());
+                                objWAB.SetValue("EmailAddress", objContact.Fax2EmailAddress.ToString());
                             }
                             if (!string.IsNullOrEmpty(objContact.Fax3EmailAddress))
                             {
-                                objWAB.SetValue("Email1Address", objContact.Fax3EmailAddress.ToString());
+                                objWAB.SetValue("EmailAddress", objContact.Fax3EmailAddress.ToString());
                             }
 
 
