@@ -156,7 +156,7 @@ namespace TORTEZA.WabWriter
                             name =  objContact.FileAs;
                             
                         }
-                        if (objContact.Email1Address == null)
+                        if (string.IsNullOrEmpty(objContact.Email1Address))
                         {
                             objContact.Email1Address = "UnknownE-mail" + ++Emailcounter;
 
